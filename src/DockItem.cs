@@ -116,8 +116,8 @@ namespace IXVEVO.Vision.HW.Devices.Dock
             CodeName = inComing.CodeName;
             // These assignments go through the setters, so ports are deep-copied and only
             // check-list entries whose SubItemOf is "Dock" are kept.
-            configCheckList = inComing.ConfigCheckList;
-            portList = inComing.PortList;
+            ConfigCheckList = inComing.ConfigCheckList;
+            PortList = inComing.PortList;
             // The indexes are reset because positions in the copied property collection need not
             // match this item's cached ones.
             subDeviceIDCollection_index = -1;

@@ -224,9 +224,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock
                     } else if (IdInHubList(tempString) != string.Empty & removeHubID)
                     {
                         LogOut.Normal((500000 + RtnCDevDock.Code), $"portlist.ini: Removing port {tempString} for testing.");
-                        // Remove is case-sensitive, so an ID that matched only by ignoring case is
-                        // not removed.
-                        hubIDs.Remove(tempString);
+                        hubIDs.Remove(hubIDs.First(id => id.ToLower() == tempString.ToLower()));
                     }
                 }
             }
