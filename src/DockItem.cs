@@ -152,8 +152,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock
             get { return portList; }
             set
             {
-                // Each port is copied, but PortItem.Copy shares its HubIDs list, so edits to a
-                // copy's hub IDs reach the source port.
+                // Each port is copied, with its own HubIDs list.
                 portList = new List<PortItem>();
                 foreach (PortItem p in value)
                 {
@@ -425,9 +424,9 @@ namespace IXVEVO.Vision.HW.Devices.Dock
 
                     //A healthcheck result that does not report an OK status fails the subdevice.
                     bool failedHealthcheck =
-                        ((IDeviceItem)configCheckList[listDeviceIndex]).ResultItem.LogMessage == "healthcheck"
-                        && (((IDeviceItem)configCheckList[listDeviceIndex]).ResultItem.DataType != typeof(DeviceDataModel)
-                        || !((string)((IDeviceItem)configCheckList[listDeviceIndex]).ResultItem.Data).Contains("Status\":\"OK"));
+                        ((IDeviceItem)configCheckList[listDeviceIndex]).ResultItem.LogMessage != "healthcheck"
+                        || ((IDeviceItem)configCheckList[listDeviceIndex]).ResultItem.DataType != typeof(DeviceDataModel)
+                        || !((string)((IDeviceItem)configCheckList[listDeviceIndex]).ResultItem.Data).Contains("Status\":\"OK");
 
                     if (failedHealthcheck)
                     {

@@ -96,8 +96,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock
             {
                 name = inComing.Name;
                 connectionType = inComing.ConnectionType;
-                // The HubIDs list is shared by reference, not cloned.
-                hubIDs = inComing.HubIDs;
+                hubIDs = new List<string>(inComing.HubIDs);
                 portNumber = inComing.PortNumber;
                 connectedDevicePnpDeviceID = inComing.ConnectedDevicePnpDeviceID;
             }
@@ -217,11 +216,11 @@ namespace IXVEVO.Vision.HW.Devices.Dock
 
                     // Adding is skipped if the ID is already present in any case, so no duplicates
                     // are added.
-                    if (IdInHubList(tempString) == string.Empty && !removeHubID)
+                    if (!hubIDs.Any(id => id.ToLower() == tempString.ToLower()) && !removeHubID)
                     {
                         LogOut.Normal((500000 + RtnCDevDock.Code), $"portlist.ini: Adding port {tempString} for testing.");
                         hubIDs.Add(tempString);
-                    } else if (IdInHubList(tempString) != string.Empty & removeHubID)
+                    } else if (hubIDs.Any(id => id.ToLower() == tempString.ToLower()) & removeHubID)
                     {
                         LogOut.Normal((500000 + RtnCDevDock.Code), $"portlist.ini: Removing port {tempString} for testing.");
                         hubIDs.Remove(hubIDs.First(id => id.ToLower() == tempString.ToLower()));

@@ -41,6 +41,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock.Tests
             Assert.Equal(new[] { "SUB1" }, copy.SubDeviceIdCollection);
             Assert.Equal("USB1", copy.PortList.Single().Name);
             Assert.NotSame(fromDevice.PortList[0], copy.PortList[0]);
+            Assert.NotSame(fromDevice.PortList[0].HubIDs, copy.PortList[0].HubIDs);
             Assert.NotSame(fromDevice.ConfigCheckList, copy.ConfigCheckList);
             Assert.Equal("SUB1", copy.ConfigCheckList.Single().DeviceID);
             Assert.Equal(0x03F0, ((DockController)copy.CurrentController).DEVICE_VIDa);
@@ -78,6 +79,13 @@ namespace IXVEVO.Vision.HW.Devices.Dock.Tests
             events = Docks.Listen(failedSub);
             failedSub.HealthStatus();
             Assert.Equal(new[] { "600002", "600010", "600004" }, Docks.Codes(events).Where(c => c.StartsWith("6")));
+
+            DockItem failedDock = Docks.Make("SUBDOCK", new string[0]);
+            failedDock.SubItemOf = "Dock";
+            DockItem withFailedDock = Docks.MakeHealthy(new[] { "SUBDOCK" }, failedDock);
+            events = Docks.Listen(withFailedDock);
+            withFailedDock.HealthStatus();
+            Assert.Equal(new[] { "600003", "600010", "600004" }, Docks.Codes(events).Where(c => c.StartsWith("6")));
 
             DockItem noCheckList = Docks.MakeHealthy(new string[0]);
             events = Docks.Listen(noCheckList);
