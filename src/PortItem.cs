@@ -216,14 +216,15 @@ namespace IXVEVO.Vision.HW.Devices.Dock
 
                     // Adding is skipped if the ID is already present in any case, so no duplicates
                     // are added.
-                    if (!hubIDs.Any(id => id.ToLower() == tempString.ToLower()) && !removeHubID)
+                    string storedID = hubIDs.FirstOrDefault(id => id.ToLower() == tempString.ToLower());
+                    if (storedID == null && !removeHubID)
                     {
                         LogOut.Normal((500000 + RtnCDevDock.Code), $"portlist.ini: Adding port {tempString} for testing.");
                         hubIDs.Add(tempString);
-                    } else if (hubIDs.Any(id => id.ToLower() == tempString.ToLower()) & removeHubID)
+                    } else if (storedID != null & removeHubID)
                     {
                         LogOut.Normal((500000 + RtnCDevDock.Code), $"portlist.ini: Removing port {tempString} for testing.");
-                        hubIDs.Remove(hubIDs.First(id => id.ToLower() == tempString.ToLower()));
+                        hubIDs.Remove(storedID);
                     }
                 }
             }
