@@ -23,7 +23,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock
             retVal.TimeStamp = DateTime.Now.ToString();
             retVal.Severity = LogSeverity.Informational;
 
-            int localGeneric = 800000;
+            int genericReturnCode = 800000;
 
             //Determine the command to execute... also known as actions in the INI.
             switch (commandName)
@@ -37,13 +37,13 @@ namespace IXVEVO.Vision.HW.Devices.Dock
                 case "FlashFW":
                     // The data must be a string array of at least three items: path, version and a
                     // force flag as "true" or "false". Any other type makes the cast throw.
-                    string[] inCmnDataToo = (string[])inComingData;
-                    if (inCmnDataToo == null)
+                    string[] flashArguments = (string[])inComingData;
+                    if (flashArguments == null)
                     {
-                        inCmnDataToo = new string[] { ".", "any", "false" };
+                        flashArguments = new string[] { ".", "any", "false" };
                     }
 
-                    inComingObj.FlashFW(inCmnDataToo[0], inCmnDataToo[1], Convert.ToBoolean(inCmnDataToo[2]));
+                    inComingObj.FlashFW(flashArguments[0], flashArguments[1], Convert.ToBoolean(flashArguments[2]));
                     retVal.LogMessage = "skip";
                     break;
                 case "HealthStatus":
@@ -64,7 +64,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock
             {
                 retVal.LogMessage = $"Running DockItem {retVal.Component}";
                 // The generic 800000 code replaces whatever return code the base action set.
-                retVal.ReturnCode = localGeneric.ToString();
+                retVal.ReturnCode = genericReturnCode.ToString();
             }
 
             return (retVal);
