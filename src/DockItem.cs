@@ -180,7 +180,7 @@ namespace IXVEVO.Vision.HW.Devices.Dock
                     if (((IDeviceItem)value[i]).SubItemOf == "Dock")
                     {
                         ((IDeviceItem)value[i]).LogEventSender = LogOut.EventSender;
-                        configCheckList.Add(((IListDevice)((IDeviceItem)value[i])));
+                        configCheckList.Add(value[i]);
                     }
                 }
             }
